@@ -94,6 +94,7 @@ public class Elevator : MonoBehaviour
             elevator.to = isBottom ? elevator.end_position : elevator.start_position;
             elevator.from = isBottom ? elevator.start_position : elevator.end_position;
             elevator.startTime = startTime;
+            elevator.delay = delay;
             elevator.moving = true;
             // Clearing master on all, this one included, then restoring it leaves exactly one
             // master.
@@ -109,6 +110,7 @@ public class Elevator : MonoBehaviour
             loop = true;
             if (!elevator_music.isPlaying)
             {
+                elevator_music.Play();
             }
             if (!moving)
             {

@@ -52,7 +52,7 @@ public class Room : MonoBehaviour
             // The direction is flattened and snapped to one horizontal axis before asking for a
             // matching door.
             offsetDirection.y = 0;
-            if (Math.Abs(offsetDirection.z) > Math.Abs(offset.x))
+            if (Math.Abs(offsetDirection.z) > Math.Abs(offsetDirection.x))
             {
                 offsetDirection.x = 0;
             }
