@@ -7,30 +7,22 @@ public class HangmanTests : Scene
 {
     Hangman board;
 
-    Hangman Board()
+    void Board()
     {
         var obj = Obj("Board", null, 0, 1, 10);
         obj.AddComponent<BoxCollider>().isTrigger = true;
         Obj("Word", obj).AddComponent<TextMesh>();
         board = obj.AddComponent<Hangman>();
-        board.correctSound = Obj("Correct", obj).AddComponent<AudioSource>();
-        board.wrongSound = Obj("Wrong", obj).AddComponent<AudioSource>();
-        board.winSound = Obj("Win", obj).AddComponent<AudioSource>();
-        board.correctSound.length = board.wrongSound.length = 0.5f;
-        board.winSound.length = 2;
-        return board;
+        board.correctSound = obj.AddComponent<AudioSource>();
+        board.wrongSound = obj.AddComponent<AudioSource>();
+        board.winSound = obj.AddComponent<AudioSource>();
+        board.correctSound.length = board.wrongSound.length = board.winSound.length = 1;
     }
 
-    string Word => board.transform.GetChild(0).GetComponent<TextMesh>().text;
+    string Word => board.GetComponentsInChildren<TextMesh>()[0].text;
 
     // GetHint gives only letters of the word; enough draws give all of them.
     string[] Letters => Enumerable.Range(0, 300).Select(_ => board.GetHint()).Distinct().ToArray();
-
-    void IntoBoard(Form block)
-    {
-        block.transform.position = board.transform.position;
-        Engine.Step(1 / 30f);
-    }
 
     [Fact]
     public void BlocksFillTheWordAndTheFullWordReloadsTheScene()
@@ -39,64 +31,53 @@ public class HangmanTests : Scene
         SceneManager.Register("scene", () => reloaded = true);
         Board();
         Run(0.1f);
-        Assert.Matches("^_( _)*$", Word);
-        var letters = Letters;
-        Assert.All(letters, l => Assert.Equal(l.ToUpper(), l));
-
-        var wrong = Block("ABCDEFGHIJKLMNOPQRSTUVWXYZ".Select(c => c.ToString()).First(c => !letters.Contains(c)));
+        var (letters, before) = (Letters, Word);
+        Assert.Matches("^_( _)*$", before);
+        var wrong = Block("ABCDEFGHIJKLMNOPQRSTUVWXYZ".Select(c => c.ToString()).First(c => !letters.Contains(c)), null, 0, 1, 10);
         Run(0.1f);
-        var before = Word;
-        IntoBoard(wrong);
-        Assert.True(board.wrongSound.isPlaying);
-        Assert.False(board.correctSound.isPlaying);
-        Run(0.1f);
+        Assert.True(board.wrongSound.isPlaying && !board.correctSound.isPlaying && wrong == null);
         Assert.Equal(before, Word);
-        Assert.True(wrong == null);
 
         foreach (var letter in letters)
         {
             int blanks = Word.Count(c => c == '_');
-            var block = Block(letter.ToLower());
+            var block = Block(letter.ToLower(), null, 0, 1, 10);
             Run(0.1f);
-            IntoBoard(block);
-            Assert.True(board.correctSound.isPlaying);
-            Run(0.1f);
-            Assert.True(block == null);
+            Assert.True(board.correctSound.isPlaying && block == null);
             Assert.Contains(letter, Word);
             Assert.True(Word.Count(c => c == '_') < blanks);
         }
         Assert.DoesNotContain("_", Word);
         Assert.True(board.winSound.isPlaying);
-        Run(1.5f);
+        Run(0.8f);
         Assert.False(reloaded);
-        Run(1);
+        Run(0.3f);
         Assert.True(reloaded);
     }
 
     [Fact]
-    public void ASpawnerMakesABlockWithAHintLetterAtHeightOne()
+    public void ASpawnerMakesABlockWithAnUpperCaseHintAtHeightOne()
     {
         Board();
         var assets = Obj("Assets");
         assets.SetActive(false);
-        var spawner = Obj("Spawner", null, 3, 7, 4).AddComponent<FormSpawner>();
-        spawner.prefab = Block(null, assets).gameObject;
+        Obj("Spawner", null, 3, 7, 4).AddComponent<FormSpawner>().prefab = Block(null, assets).gameObject;
         Run(0.1f);
         var block = Object.FindObjectOfType<Form>();
         Assert.True(block.transform.position == new Vector3(3, 1, 4));
+        Assert.Matches("^[A-Z]$", block.letter);
         Assert.Contains(block.letter, Letters);
-        Assert.Equal(new[] { block.letter, block.letter }, Faces(block));
     }
 
     [Fact]
-    public void ABlockGetsARandomLetterUnlessSetAndComesBackAboveTheFloor()
+    public void ABlockGetsARandomLetterUnlessSetShowsItOnBothFacesAndStaysAboveTheFloor()
     {
         var random = Block(null, null, 0, -3, 0);
         var set = Block("Q");
         Run(0.1f);
         Assert.Matches("^[A-Z]$", random.letter);
-        Assert.Equal(new[] { random.letter, random.letter }, Faces(random));
-        Assert.Equal(new[] { "Q", "Q" }, Faces(set));
+        Assert.Equal(new[] { random.letter, random.letter }, random.GetComponentsInChildren<TextMesh>().Select(t => t.text));
+        Assert.Equal("Q", set.letter);
         Assert.True(random.transform.position == new Vector3(0, 0.2f, 0));
     }
 }

@@ -46,7 +46,9 @@ public class RoomTests : Scene
             Assert.True(other.transform.position == door.transform.position);
             var beyond = (other.transform.parent.position - door.transform.position).normalized;
             Assert.Contains(outward, d => d == beyond);
-            Assert.True(Vector3.Dot(beyond, door.transform.position - start.transform.position) > 0);
+            // Beyond the door, the new room stands clear of this one.
+            var apart = other.transform.parent.position - start.transform.position;
+            Assert.True(System.Math.Max(System.Math.Abs(apart.x), System.Math.Abs(apart.z)) > 9.99f);
         }
         Assert.Equal(existing.transform, start.GetComponentsInChildren<Door>()[1].connectedTo.transform.parent);
         var rooms = Object.FindObjectsOfType<Room>().Select(r => r.name).ToList();

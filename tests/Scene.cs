@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -36,7 +35,4 @@ public abstract class Scene
         form.letter = letter;
         return form;
     }
-
-    protected static string[] Faces(Form form) =>
-        form.GetComponentsInChildren<TextMesh>().Select(t => t.text).ToArray();
 }
