@@ -68,7 +68,7 @@ public class PlayerTests : Scene
         npc.m_DialogBubblePrefab = bubble.AddComponent<DialogBubble>();
 
         Hold(true);
-        Run(0.1f);
+        Run(1);
         Hold(false);
         var shown = Object.FindObjectsOfType<DialogBubble>().Single();
         Assert.Contains(shown.GetComponent<TextMesh>().text, npc.m_Dialog);

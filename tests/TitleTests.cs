@@ -9,10 +9,8 @@ public class TitleTests : Scene
     {
         bool loaded = false;
         SceneManager.Register("scene", () => loaded = true);
-        var title = Obj("Title");
-        var screen = title.AddComponent<StartScreen>();
-        screen.startSound = title.AddComponent<AudioSource>();
-        screen.startSound.length = 1;
+        var screen = Title();
+        var title = screen.gameObject;
         Run(0.5f);
         Assert.False(screen.startSound.isPlaying);
 
@@ -26,6 +24,20 @@ public class TitleTests : Scene
         Assert.False(loaded);
         Run(0.2f);
         Assert.True(loaded);
+
+        Engine.Clear();
+        screen = Title();
+        Input.Press(KeyCode.KeypadEnter);
+        Engine.Step(1 / 30f);
+        Assert.True(screen.startSound.isPlaying);
+    }
+
+    static StartScreen Title()
+    {
+        var screen = Obj("Title").AddComponent<StartScreen>();
+        screen.startSound = screen.gameObject.AddComponent<AudioSource>();
+        screen.startSound.length = 1;
+        return screen;
     }
 
     [Fact]

@@ -9,7 +9,6 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Component> components = new List<Component>();
         internal static List<GameObject> destroyed = new List<GameObject>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
@@ -30,7 +29,6 @@ namespace UnityEngine
             {
                 obj.dead = true;
                 obj.transform.Attach(null);
-                objects.Remove(obj);
                 components.RemoveAll(obj.components.Contains);
             }
             destroyed.Clear();
@@ -44,8 +42,7 @@ namespace UnityEngine
         /// <summary>Destroys every object at once.</summary>
         public static void Clear()
         {
-            objects.ForEach(g => g.dead = true);
-            objects.Clear();
+            components.ForEach(c => c.gameObject.dead = true);
             components.Clear();
             destroyed.Clear();
             touching.Clear();

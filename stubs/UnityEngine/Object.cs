@@ -71,7 +71,6 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            Engine.objects.Add(this);
             transform = Add(new Transform());
         }
 
