@@ -30,7 +30,7 @@ static class Program
                 Command(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
                 Print();
             }
-            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+            catch (Exception)
             {
                 Console.WriteLine(Help);
             }
