@@ -33,8 +33,7 @@ namespace UnityEngine
             get
             {
                 var e = size / 2;
-                var q = transform.worldRotation;
-                var (a, b, c) = (Vector3.Turn(q, new Vector3(e.x, 0, 0)).n, Vector3.Turn(q, new Vector3(0, e.y, 0)).n, Vector3.Turn(q, new Vector3(0, 0, e.z)).n);
+                var (a, b, c) = (transform.TransformDirection(new Vector3(e.x, 0, 0)).n, transform.TransformDirection(new Vector3(0, e.y, 0)).n, transform.TransformDirection(new Vector3(0, 0, e.z)).n);
                 var half = System.Numerics.Vector3.Abs(a) + System.Numerics.Vector3.Abs(b) + System.Numerics.Vector3.Abs(c);
                 return new Bounds(transform.position, Vector3.From(half * 2));
             }
