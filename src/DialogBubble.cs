@@ -3,6 +3,7 @@ using UnityEngine;
 public class DialogBubble : MonoBehaviour
 {
     double m_ElapsedTime;
+    bool m_Shown;
 
     /// <summary>
     /// LookAt aims forward at the camera; the 180° turn reverses it so the TextMesh reads front-on.
@@ -15,6 +16,7 @@ public class DialogBubble : MonoBehaviour
     public void Show(string text)
     {
         gameObject.SetActive(true);
+        m_Shown = true;
         GetComponent<TextMesh>().text = text;
 
         // Resetting the timer gives every Show a full 3 seconds, even if already visible.
@@ -22,10 +24,13 @@ public class DialogBubble : MonoBehaviour
         LookAtCamera();
     }
 
-    // Start is called before the first frame update
+    // Start is called before the first frame update; it hides a bubble not yet shown, as Show may come first
     void Start()
     {
-        gameObject.SetActive(false);
+        if (!m_Shown)
+        {
+            gameObject.SetActive(false);
+        }
     }
 
     // Update is called once per frame

@@ -123,6 +123,9 @@ public class Elevator : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        loop = false;
+        if (other.gameObject.tag == "Player")
+        {
+            loop = false;
+        }
     }
 }

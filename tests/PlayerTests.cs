@@ -67,6 +67,10 @@ public class PlayerTests : Scene
         npc.m_Dialog = new[] { "Hello", "Nice day" };
         npc.m_DialogBubblePrefab = bubble.AddComponent<DialogBubble>();
 
+        // A single click already shows the new bubble past its first frame.
+        Hold(true);
+        Hold(false);
+        Assert.True(Object.FindObjectsOfType<DialogBubble>().Single().gameObject.activeSelf);
         Hold(true);
         Run(1);
         Hold(false);
